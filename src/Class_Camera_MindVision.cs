@@ -27,8 +27,8 @@ namespace CM_MindVision
 		private List<tSdkCameraDevInfo> m_list_hDev = new List<tSdkCameraDevInfo>();
 		private int m_numDevices = 0;
 		/// <summary>
-		/// Static and sized in InitCameraDevice to Class_Par.CCDCount; null until then, which
-		/// CloseCameraDevice checks for.
+		/// Static and sized in InitCameraDevice to the number of slots, indexed by slot; null
+		/// until then, which CloseCameraDevice checks for.
 		/// </summary>
 		public static CAMERA[] m_CameraList; 
 		private int[] m_camaraExposure;
@@ -134,19 +134,17 @@ namespace CM_MindVision
 
 				//设备数量
 				Class_Note.Instance.ShowNote("相机数量" + Class_Par.CCDCount.ToString());
-				// With serial matching on, the array length is the number of matched cameras, yet
-				// it is indexed by slot index, so a matched slot at or beyond that count lands
-				// outside the array.
-				m_CameraList = new CAMERA[Class_Par.CCDCount];
+				// The array is indexed by slot, so it holds every slot, even with fewer cameras.
+				m_CameraList = new CAMERA[Class_Par.m_ListPar.Count];
 				m_numDevices = Class_Par.CCDCount;
 				//相机初始化
 				if (null != cameraList)
 				{
 					for (int i = 0; i < cameraList.Length; i++)
 					{
-						// Enumeration indices above 6 are ignored; m_ListPar holds only six slots
+						// Enumeration indices above 5 are ignored; m_ListPar holds only six slots
 						// (0 to 5).
-						if (i > 6) break;
+						if (i > 5) break;
 						if (Class_Par.m_UsingCheckchSerialNumber)
 						{
 							int search_index = Class_Par.SnGetCCDIndex(Class_Par.GetSN(cameraList[i].acSn));
@@ -484,7 +482,24 @@ namespace CM_MindVision
 		///</summary> 
 		public override int SetRGBGain(int index,int R, int G, int B)
 		{
-			return 0;
+			try
+			{
+				// Slots that were never opened are left alone.
+				if (!Class_Par.m_ListPar[index].m_Using) return -1;
+				CameraSdkStatus status = MvApi.CameraSetGain(m_CameraList[index].m_hCamera, R, G, B);
+				if (status != CameraSdkStatus.CAMERA_STATUS_SUCCESS)
+				{
+					Class_Note.Instance.ShowNote("设置RGB增益异常" + status.ToString());
+					Form_Output.Instance.ShowTexts("设置RGB增益异常" + status.ToString());
+				}
+				return (int)status;
+			}
+			catch (Exception ex)
+			{
+				Class_Note.Instance.ShowNote("设置RGB增益异常" + ex.ToString());
+				Form_Output.Instance.ShowTexts("设置RGB增益异常" + ex.ToString());
+				return -1;
+			}
 		}
 		///<summary> 
 		///设置外触发方式

@@ -56,6 +56,8 @@ namespace CM_MindVision
 				int para1 = (int)tiggerModeEnum;
 				if (MvApi.CameraSetTriggerMode(Class_Par.m_ListPar[CCDIndex].m_hCamera, para1) == CameraSdkStatus.CAMERA_STATUS_SUCCESS)
 				{
+					Class_Par.m_ListPar[CCDIndex].m_CCDMode = CCDMode;
+					Class_Par.SavePar();
 					// Mode 2 is hardware trigger; the camera is started so that triggered frames
 					// reach the callback.
 					if (para1 == 2)
@@ -67,11 +69,6 @@ namespace CM_MindVision
 				}
 				else
 				{
-					// The mode is stored and saved only when CameraSetTriggerMode fails, not when
-					// it succeeds.
-					Class_Par.m_ListPar[CCDIndex].m_CCDMode = CCDMode;
-					Class_Par.SavePar();
-
 					m_ErrMessage = "设置相机 返回操作结果失败";
 					return false;
 				}
