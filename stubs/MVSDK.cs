@@ -82,7 +82,7 @@ namespace MVSDK
 	public static class MvApi
 	{
 		///<summary> 
-		///模拟的相机：按序列号保留，打开时恢复上电状态
+		///模拟的相机：按序列号保留，打开时恢复上电状态。出帧与改变图像的设置都锁住相机，设置返回后的帧都按新设置曝光
 		///</summary> 
 		private class Device
 		{
@@ -253,7 +253,10 @@ namespace MVSDK
 			Device device = Find(hCamera);
 			if (device == null) return CameraSdkStatus.CAMERA_STATUS_INVALID_HANDLE;
 			if (fExposureTime <= 0) return CameraSdkStatus.CAMERA_STATUS_INVALID_PARAMETER;
-			device.Exposure = fExposureTime;
+			lock (device)
+			{
+				device.Exposure = fExposureTime;
+			}
 			return CameraSdkStatus.CAMERA_STATUS_SUCCESS;
 		}
 
@@ -261,7 +264,10 @@ namespace MVSDK
 		{
 			Device device = Find(hCamera);
 			if (device == null) return CameraSdkStatus.CAMERA_STATUS_INVALID_HANDLE;
-			device.Gain = new[] { iRGain, iGGain, iBGain };
+			lock (device)
+			{
+				device.Gain = new[] { iRGain, iGGain, iBGain };
+			}
 			return CameraSdkStatus.CAMERA_STATUS_SUCCESS;
 		}
 
@@ -290,7 +296,10 @@ namespace MVSDK
 			Device device = Find(hCamera);
 			if (device == null) return CameraSdkStatus.CAMERA_STATUS_INVALID_HANDLE;
 			if (iDir < 0 || iDir > 1) return CameraSdkStatus.CAMERA_STATUS_INVALID_PARAMETER;
-			device.Mirror[iDir] = bEnable != 0 ? 1 : 0;
+			lock (device)
+			{
+				device.Mirror[iDir] = bEnable != 0 ? 1 : 0;
+			}
 			return CameraSdkStatus.CAMERA_STATUS_SUCCESS;
 		}
 

@@ -114,23 +114,9 @@ namespace tests
 		}
 
 		[Fact]
-		public void SetCameraExposure_IsLoadedFromTheConfigOnTheNextOpen()
-		{
-			m_Camera.InitCameraDevice();
-			m_Camera.SetCameraExposure(0, 5000);
-			m_Camera.CloseCameraDevice();
-
-			Assert.Equal(2, m_Camera.InitCameraDevice());
-
-			Assert.Equal(50, Pixel(m_Camera.GetCameraIntptr(0), 320, 0, 0));
-		}
-
-		[Fact]
 		public void SetRGBGain_ShowsInTheNextFrame_AndUnusedSlotFails()
 		{
 			m_Camera.InitCameraDevice();
-			m_Camera.GetCameraIntptr(0);
-			Thread.Sleep(300);
 
 			Assert.Equal(0, m_Camera.SetRGBGain(0, 100, 50, 200));
 			Assert.NotEqual(0, m_Camera.SetRGBGain(3, 100, 50, 200));
@@ -257,14 +243,15 @@ namespace tests
 		}
 
 		[Fact]
-		public void CloseCameraDevice_ReleasesTheCamerasSoTheyOpenAgain()
+		public void CloseCameraDevice_ReleasesTheCameras_AndTheNextOpenLoadsTheirConfig()
 		{
 			Assert.Equal(2, m_Camera.InitCameraDevice());
+			m_Camera.SetCameraExposure(0, 5000);
 
 			m_Camera.CloseCameraDevice();
 
 			Assert.Equal(2, m_Camera.InitCameraDevice());
-			Assert.NotNull(m_Camera.GetCameraIntptr(1));
+			Assert.Equal(50, Pixel(m_Camera.GetCameraIntptr(0), 320, 0, 0));
 		}
 	}
 }
