@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
-using System.Windows.Forms;
 using CL_CCDBasicDataType;
 using CM_MindVision;
 using Emgu.CV;
