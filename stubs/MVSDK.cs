@@ -90,7 +90,7 @@ namespace MVSDK
 			public string Sn, Model;
 			public bool Mono;
 			public int Handle;
-			public int Width, Height, TriggerMode, AeState;
+			public int Width, Height, TriggerMode;
 			public double Exposure;
 			public int[] Gain, Mirror;
 			public emImageFormat IspOutFormat;
@@ -105,7 +105,6 @@ namespace MVSDK
 				Width = WidthMax;
 				Height = HeightMax;
 				TriggerMode = 0;
-				AeState = 1;
 				Exposure = 10000;
 				Gain = new[] { 100, 100, 100 };
 				Mirror = new[] { 0, 0 };
@@ -240,11 +239,13 @@ namespace MVSDK
 			return CameraSdkStatus.CAMERA_STATUS_SUCCESS;
 		}
 
+		///<summary> 
+		///模拟相机没有自动曝光，曝光只随 CameraSetExposureTime 改变
+		///</summary> 
 		public static CameraSdkStatus CameraSetAeState(int hCamera, int bAeState)
 		{
 			Device device = Find(hCamera);
 			if (device == null) return CameraSdkStatus.CAMERA_STATUS_INVALID_HANDLE;
-			device.AeState = bAeState;
 			return CameraSdkStatus.CAMERA_STATUS_SUCCESS;
 		}
 
