@@ -225,8 +225,9 @@ namespace CM_MindVision
 							}
 							else
 							{
-								// A single failed CameraInit aborts the whole init and reports
-								// zero devices, even if earlier cameras opened.
+								// A single failed CameraInit aborts the whole init, closes the
+								// cameras opened before it and reports zero devices.
+								CloseCameraDevice();
 								m_numDevices = 0;
 								string str_ = string.Format("相机初始化错误，错误码{0},错误原因是",status);
 								string str_err = MvApi.CameraGetErrorString(status);
@@ -301,8 +302,8 @@ namespace CM_MindVision
 								// then plays the camera, so streaming already starts here.
 								if(!Class_ToolMindVision.Instance.SetMirror(i, Class_Par.m_ListPar[i].m_XReverse, Class_Par.m_ListPar[i].m_YReverse))
 								{
-									string str_ = string.Format("相机设置镜像失败，错误码{0},错误原因是", status);
-									string str_err = MvApi.CameraGetErrorString(status);
+									string str_ = "相机设置镜像失败，错误原因是";
+									string str_err = Class_ToolMindVision.Instance.m_ErrMessage;
 									Class_Note.Instance.ShowNote(str_ + (str_err));
 								}
 
@@ -311,6 +312,7 @@ namespace CM_MindVision
 							}
 							else
 							{
+								CloseCameraDevice();
 								m_numDevices = 0;
 								string str_ = string.Format("相机初始化错误，错误码{0},错误原因是", status);
 								string str_err = MvApi.CameraGetErrorString(status);
@@ -358,15 +360,15 @@ namespace CM_MindVision
 				MvApi.CameraImageProcess(m_CameraList[search_index].m_hCamera, pFrameBuffer, m_CameraList[search_index].m_ImageBuffer, ref pFrameHead);
 				MvApi.CameraImageOverlay(m_CameraList[search_index].m_hCamera, m_CameraList[search_index].m_ImageBuffer, ref pFrameHead); //融合手动在图片上的画图方块
 				MvApi.CameraDisplayRGB24(m_CameraList[search_index].m_hCamera, m_CameraList[search_index].m_ImageBuffer, ref pFrameHead);
-				// The Mat wraps m_ImageBuffer without copying, so the next frame overwrites the
-				// pixels of the previously returned Mat.
-				m_CameraList[search_index].m_imgOut = new Image<Bgr, Byte>(pFrameHead.iWidth, pFrameHead.iHeight, pFrameHead.iWidth * 3, m_CameraList[search_index].m_ImageBuffer).Mat;
+				// The Mat is copied out of m_ImageBuffer, so the next frame leaves the previously
+				// returned Mat unchanged.
+				m_CameraList[search_index].m_imgOut = new Image<Bgr, Byte>(pFrameHead.iWidth, pFrameHead.iHeight, pFrameHead.iWidth * 3, m_CameraList[search_index].m_ImageBuffer).Mat.Clone();
 			}
 			else
 			{
-				// Mono frames wrap the SDK frame buffer directly, with a stride equal to the
-				// width.
-				m_CameraList[search_index].m_imgOut = new Image<Gray, Byte>(pFrameHead.iWidth, pFrameHead.iHeight, pFrameHead.iWidth, pFrameBuffer).Mat;
+				// Mono frames are copied out of the SDK frame buffer, which is only valid during the
+				// callback, with a stride equal to the width.
+				m_CameraList[search_index].m_imgOut = new Image<Gray, Byte>(pFrameHead.iWidth, pFrameHead.iHeight, pFrameHead.iWidth, pFrameBuffer).Mat.Clone();
 			}
 
 			//主要是外部触发相关
@@ -393,9 +395,9 @@ namespace CM_MindVision
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
-
+				Class_Note.Instance.ShowNote("CM_MindVision 外触发异常：" + ex.ToString());
 			}
 			// The event is signalled even when the trigger flow throws, so a waiting
 			// GetCameraIntptr is not left to time out.
@@ -560,6 +562,10 @@ namespace CM_MindVision
 
 					//相机反初始化。释放资源
 					MvApi.CameraUnInit(m_CameraList[i].m_hCamera);
+					//释放图像缓存
+					Marshal.FreeHGlobal(m_CameraList[i].m_ImageBuffer);
+					Marshal.FreeHGlobal(m_CameraList[i].m_ImageBufferSnapshot);
+					m_CameraList[i].m_ImageBuffer = m_CameraList[i].m_ImageBufferSnapshot = IntPtr.Zero;
 					// The handle is cleared after CameraUnInit so later lookups do not reach the
 					// released camera.
 					m_CameraList[i].m_hCamera = 0; 

@@ -102,7 +102,8 @@ namespace tests
 		public void SetCameraExposure_SetsTheCameraAndSavesItsConfig()
 		{
 			m_Camera.InitCameraDevice();
-			byte before = Pixel(m_Camera.GetCameraIntptr(1), 320, 0, 0);
+			Mat first = m_Camera.GetCameraIntptr(1);
+			byte before = Pixel(first, 320, 0, 0);
 
 			m_Camera.SetCameraExposure(1, 20000);
 			m_Camera.SetCameraExposure(3, 20000);
@@ -110,12 +111,16 @@ namespace tests
 			Assert.Contains("Exposure=20000", File.ReadAllLines(CameraConfig(1)));
 			Assert.False(File.Exists(CameraConfig(3)));
 			Assert.Equal(2 * before, Pixel(m_Camera.GetCameraIntptr(1), 320, 0, 0));
+			// 黑白帧：先取得的图像不随SDK缓冲区的下一帧改变
+			Assert.Equal(before, Pixel(first, 320, 0, 0));
 		}
 
 		[Fact]
 		public void SetRGBGain_ShowsInTheNextFrame_AndUnusedSlotFails()
 		{
 			m_Camera.InitCameraDevice();
+			Mat first = m_Camera.GetCameraIntptr(0);
+			byte before = Pixel(first, 320, 0, 0);
 
 			Assert.Equal(0, m_Camera.SetRGBGain(0, 100, 50, 200));
 			Assert.NotEqual(0, m_Camera.SetRGBGain(3, 100, 50, 200));
@@ -123,6 +128,8 @@ namespace tests
 			Mat mat = m_Camera.GetCameraIntptr(0);
 			// BGR：B 为 R 的两倍，G 为 R 的一半
 			Assert.Equal(new[] { 200, 50, 100 }, new[] { 0, 1, 2 }.Select(c => (int)Pixel(mat, 320, 0, c)).ToArray());
+			// 彩色帧：先取得的图像不随共用的RGB缓冲区的下一帧改变
+			Assert.Equal(before, Pixel(first, 320, 0, 0));
 		}
 
 		[Fact]
