@@ -71,13 +71,13 @@ namespace CM_MindVision
 		///</summary> 
 		public override CameraInfoEx GetCameraName()
 		{
-			CameraInfoEx m_CameraInfo = new CameraInfoEx(); 
-			m_CameraInfo.CameraName = "迈德威视相机"; 
-			m_CameraInfo.m_IsHaveDevice = 0; 
-			m_CameraInfo.m_SoftVER = "2.1.124_多相机"; 
-			m_CameraInfo.m_WriteName = "dev01"; 
-			m_CameraInfo.m_ChangeTime = "2020-02-08";
-			return m_CameraInfo;
+			CameraInfoEx cameraInfo = new CameraInfoEx(); 
+			cameraInfo.CameraName = "迈德威视相机"; 
+			cameraInfo.m_IsHaveDevice = 0; 
+			cameraInfo.m_SoftVER = "2.1.124_多相机"; 
+			cameraInfo.m_WriteName = "dev01"; 
+			cameraInfo.m_ChangeTime = "2020-02-08";
+			return cameraInfo;
 		}
 		///<summary> 
 		///相机初始化
@@ -374,11 +374,11 @@ namespace CM_MindVision
 			//主要是外部触发相关
 			try
 			{
-				int lamp = 0;
-				MvApi.CameraGetTriggerMode(hCamera, ref lamp);
+				int iTriggerMode = 0;
+				MvApi.CameraGetTriggerMode(hCamera, ref iTriggerMode);
 				// Trigger mode 2 is the hardware-trigger mode; only then is the external trigger
 				// flow run from inside the callback.
-				if (lamp == 2)
+				if (iTriggerMode == 2)
 				{
 					//开始触发-获取外触发所属CCD流程
 					if (Class_CameraBasic.externTrigerStartDelegate != null)
@@ -444,11 +444,11 @@ namespace CM_MindVision
 			try
 			{
 				//查询当前是否为外触发
-				int lamp = 0;
-				MvApi.CameraGetTriggerMode(Class_Par.m_ListPar[index].m_hCamera, ref lamp);
+				int iTriggerMode = 0;
+				MvApi.CameraGetTriggerMode(Class_Par.m_ListPar[index].m_hCamera, ref iTriggerMode);
 				// In hardware-trigger mode the last frame from the callback is returned without
 				// waiting, and it may be null if no trigger has fired yet.
-				if (lamp == 2)
+				if (iTriggerMode == 2)
 				{
 					return m_CameraList[index].m_imgOut;
 				}

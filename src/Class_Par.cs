@@ -163,27 +163,27 @@ namespace CM_MindVision
 		/// <summary>
 		/// 加载相机配置
 		/// </summary>
-		public static void LoadCameraConfig(int Class_ParIndex)
+		public static void LoadCameraConfig(int CCDIndex)
 		{
 			// The file is read only for slots that are both open and in use, so m_Using must be
 			// set before this call.
-			if (m_ListPar[Class_ParIndex].m_Open && m_ListPar[Class_ParIndex].m_Using)
+			if (m_ListPar[CCDIndex].m_Open && m_ListPar[CCDIndex].m_Using)
 			{
-				string FileName = m_FileName + "\\MindVision\\CCD" + Class_ParIndex.ToString() + ".config";
-				MvApi.CameraReadParameterFromFile(m_ListPar[Class_ParIndex].m_hCamera, FileName);
+				string FileName = m_FileName + "\\MindVision\\CCD" + CCDIndex.ToString() + ".config";
+				MvApi.CameraReadParameterFromFile(m_ListPar[CCDIndex].m_hCamera, FileName);
 			}
 		}
 
 		/// <summary>
 		/// 保存相机配置
 		/// </summary>
-		public static void SaveCameraConfig(int Class_ParIndex)
+		public static void SaveCameraConfig(int CCDIndex)
 		{
-			if (m_ListPar[Class_ParIndex].m_Open && m_ListPar[Class_ParIndex].m_Using)
+			if (m_ListPar[CCDIndex].m_Open && m_ListPar[CCDIndex].m_Using)
 			{
 				if (!Directory.Exists(m_FileName + "\\MindVision")) Directory.CreateDirectory(m_FileName + "\\MindVision");
-				string FileName = m_FileName + "\\MindVision\\CCD" + Class_ParIndex.ToString() + ".config";
-				MvApi.CameraSaveParameterToFile(m_ListPar[Class_ParIndex].m_hCamera, FileName);
+				string FileName = m_FileName + "\\MindVision\\CCD" + CCDIndex.ToString() + ".config";
+				MvApi.CameraSaveParameterToFile(m_ListPar[CCDIndex].m_hCamera, FileName);
 			}
 		}
 

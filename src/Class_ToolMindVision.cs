@@ -53,14 +53,14 @@ namespace CM_MindVision
 					m_ErrMessage = "当前相机未被打开";
 					return false ;
 				}
-				int para1 = (int)tiggerModeEnum;
-				if (MvApi.CameraSetTriggerMode(Class_Par.m_ListPar[CCDIndex].m_hCamera, para1) == CameraSdkStatus.CAMERA_STATUS_SUCCESS)
+				int iTriggerMode = (int)tiggerModeEnum;
+				if (MvApi.CameraSetTriggerMode(Class_Par.m_ListPar[CCDIndex].m_hCamera, iTriggerMode) == CameraSdkStatus.CAMERA_STATUS_SUCCESS)
 				{
 					Class_Par.m_ListPar[CCDIndex].m_CCDMode = CCDMode;
 					Class_Par.SavePar();
 					// Mode 2 is hardware trigger; the camera is started so that triggered frames
 					// reach the callback.
-					if (para1 == 2)
+					if (iTriggerMode == 2)
 					{
 						MvApi.CameraPlay(Class_Par.m_ListPar[CCDIndex].m_hCamera);
 					}
@@ -90,18 +90,18 @@ namespace CM_MindVision
 			MvApi.CameraPause(Class_Par.m_ListPar[CCDIndex].m_hCamera);
 			// The second argument selects the axis, with 0 for X and 1 for Y; the third is 1 to
 			// mirror and 0 for normal.
-			CameraSdkStatus lamp1 = MvApi.CameraSetHardwareMirror(Class_Par.m_ListPar[CCDIndex].m_hCamera, 0, XReverse?1:0);
-			if (lamp1 != CameraSdkStatus.CAMERA_STATUS_SUCCESS)
+			CameraSdkStatus status = MvApi.CameraSetHardwareMirror(Class_Par.m_ListPar[CCDIndex].m_hCamera, 0, XReverse?1:0);
+			if (status != CameraSdkStatus.CAMERA_STATUS_SUCCESS)
 			{
 				MvApi.CameraPlay(Class_Par.m_ListPar[CCDIndex].m_hCamera);
-				m_ErrMessage = "设置X镜像设置异常" + lamp1.ToString();
+				m_ErrMessage = "设置X镜像设置异常" + status.ToString();
 				return false;
 			}
-			lamp1 = MvApi.CameraSetHardwareMirror(Class_Par.m_ListPar[CCDIndex].m_hCamera, 1, YReverse ? 1 : 0);
-			if (lamp1 != CameraSdkStatus.CAMERA_STATUS_SUCCESS)
+			status = MvApi.CameraSetHardwareMirror(Class_Par.m_ListPar[CCDIndex].m_hCamera, 1, YReverse ? 1 : 0);
+			if (status != CameraSdkStatus.CAMERA_STATUS_SUCCESS)
 			{
 				MvApi.CameraPlay(Class_Par.m_ListPar[CCDIndex].m_hCamera);
-				m_ErrMessage = "设置Y镜像设置异常" + lamp1.ToString();
+				m_ErrMessage = "设置Y镜像设置异常" + status.ToString();
 				return false;
 			}
 			MvApi.CameraPlay(Class_Par.m_ListPar[CCDIndex].m_hCamera);
