@@ -354,7 +354,7 @@ namespace CM_MindVision
 				}
 			}
 
-			if ((m_CameraList[search_index].tCameraCapability.sIspCapacity.bMonoSensor == 0))
+			if (m_CameraList[search_index].tCameraCapability.sIspCapacity.bMonoSensor == 0)
 			{
 				//彩色相机：处理为RGB24后再生成图像
 				MvApi.CameraImageProcess(m_CameraList[search_index].m_hCamera, pFrameBuffer, m_CameraList[search_index].m_ImageBuffer, ref pFrameHead);

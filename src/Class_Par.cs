@@ -123,13 +123,13 @@ namespace CM_MindVision
 			bool spareOpen = true;
 			for (int i = 0; i < CamTotal; i++)
 			{
-				m_ListPar[i].m_CCDMode = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_CCDMode", 0); ;
+				m_ListPar[i].m_CCDMode = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_CCDMode", 0);
 				// A missing key defaults to 1, which reads as false.
-				m_ListPar[i].m_Open = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_Open", 1) == 0 ? true : false;
-				m_ListPar[i].m_XReverse = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_XReverse", 1) == 0 ? true : false;
-				m_ListPar[i].m_YReverse = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_YReverse", 1) == 0 ? true : false;
+				m_ListPar[i].m_Open = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_Open", 1) == 0;
+				m_ListPar[i].m_XReverse = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_XReverse", 1) == 0;
+				m_ListPar[i].m_YReverse = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_YReverse", 1) == 0;
 				m_ListPar[i].m_chSerialNumber = XProfIniFile_CameraPara.Instance.Read(CCDName + i.ToString(), "m_chSerialNumber", "");
-				if (m_ListPar[i].m_Open == true)
+				if (m_ListPar[i].m_Open)
 				{
 					// spareOpen stays true only if no slot is marked open.
 					spareOpen = false;
@@ -146,7 +146,7 @@ namespace CM_MindVision
 			}
 
 			//是否按序列号识别
-			m_UsingCheckchSerialNumber = XProfIniFile_CameraPara.Instance.ReadInt(CCDName, "m_UsingCheckchSerialNumber", 1) == 0 ? true : false;
+			m_UsingCheckchSerialNumber = XProfIniFile_CameraPara.Instance.ReadInt(CCDName, "m_UsingCheckchSerialNumber", 1) == 0;
 
 			//所有CCD都没有打开，默认全部打开
 			if (spareOpen)

@@ -122,8 +122,8 @@ namespace CM_MindVision
 			MvApi.CameraGetHardwareMirror(Class_Par.m_ListPar[CCDIndex].m_hCamera, 1,ref iYMirror);
 			 // Only a value of exactly 1 counts as mirrored; if the SDK call fails, the zero
 			 // defaults read as not mirrored.
-			 XReverse =  (iXMirror == 1?true:false);
-			 YReverse =  (iYMirror == 1 ? true : false) ;
+			XReverse = iXMirror == 1;
+			YReverse = iYMirror == 1;
 		}
     }
 }
