@@ -229,9 +229,7 @@ namespace CM_MindVision
 								// cameras opened before it and reports zero devices.
 								CloseCameraDevice();
 								m_numDevices = 0;
-								string str_ = string.Format("相机初始化错误，错误码{0},错误原因是",status);
-								string str_err = MvApi.CameraGetErrorString(status);
-								Class_Note.Instance.ShowNote(str_ + (str_err));
+								Class_Note.Instance.ShowNote(string.Format("相机初始化错误，错误码{0},错误原因是", status) + MvApi.CameraGetErrorString(status));
 								return 0;
 							}
 
@@ -302,9 +300,7 @@ namespace CM_MindVision
 								// then plays the camera, so streaming already starts here.
 								if(!Class_ToolMindVision.Instance.SetMirror(i, Class_Par.m_ListPar[i].m_XReverse, Class_Par.m_ListPar[i].m_YReverse))
 								{
-									string str_ = "相机设置镜像失败，错误原因是";
-									string str_err = Class_ToolMindVision.Instance.m_ErrMessage;
-									Class_Note.Instance.ShowNote(str_ + (str_err));
+									Class_Note.Instance.ShowNote("相机设置镜像失败，错误原因是" + Class_ToolMindVision.Instance.m_ErrMessage);
 								}
 
 								//进入工作模式，开始接收图像
@@ -314,9 +310,7 @@ namespace CM_MindVision
 							{
 								CloseCameraDevice();
 								m_numDevices = 0;
-								string str_ = string.Format("相机初始化错误，错误码{0},错误原因是", status);
-								string str_err = MvApi.CameraGetErrorString(status);
-								Class_Note.Instance.ShowNote(str_ + (str_err));
+								Class_Note.Instance.ShowNote(string.Format("相机初始化错误，错误码{0},错误原因是", status) + MvApi.CameraGetErrorString(status));
 								return 0;
 							}
 						}

@@ -119,9 +119,8 @@ namespace CM_MindVision
 		///</summary> 
 		public static void LoadPar()
 		{
-			int CamTotal = 6;
 			bool spareOpen = true;
-			for (int i = 0; i < CamTotal; i++)
+			for (int i = 0; i < m_ListPar.Count; i++)
 			{
 				m_ListPar[i].m_CCDMode = XProfIniFile_CameraPara.Instance.ReadInt(CCDName + i.ToString(), "m_CCDMode", 0);
 				// A missing key defaults to 1, which reads as false.
@@ -152,7 +151,7 @@ namespace CM_MindVision
 			if (spareOpen)
 			{
 				// If no slot is marked open, all six are opened and slot i gets mode i.
-				for (int i = 0; i < CamTotal; i++)
+				for (int i = 0; i < m_ListPar.Count; i++)
 				{
 					m_ListPar[i].m_Open = true;
 					m_ListPar[i].m_CCDMode = i;
